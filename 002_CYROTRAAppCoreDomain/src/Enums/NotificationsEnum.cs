@@ -1,0 +1,13 @@
+namespace CYROTRA.App.Core.Domain.Enums
+{
+    /// <summary>
+    /// Backed by short; values start at 1, so default(NotificationsEnum) is undefined.
+    /// </summary>
+    public enum NotificationsEnum : short
+    {
+        Error= 1,
+        Warning =2,
+        Success=3,
+        Information=4,
+    }
+}

@@ -1,0 +1,7 @@
+namespace CYROTRA.App.Core.DTOs.Common;
+
+public class AccountMonthDto
+{
+    public AccountComboDto Account { get; set; }
+    public MonthIntervalComboDto Month { get; set; }
+}

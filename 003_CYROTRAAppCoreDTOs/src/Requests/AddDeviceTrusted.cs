@@ -1,0 +1,6 @@
+namespace CYROTRA.App.Core.DTOs.Requests;
+
+public class AddDeviceTrusted
+{
+    public string tokenID { get; set; }
+}

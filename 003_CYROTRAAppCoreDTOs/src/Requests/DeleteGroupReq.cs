@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace CYROTRA.App.Core.DTOs.Requests;
+
+public class DeleteGroupReq
+{
+    public List<string> Accounts { get; set; }
+    public string Name { get; set; }
+}

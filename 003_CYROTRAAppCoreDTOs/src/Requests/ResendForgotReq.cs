@@ -1,0 +1,6 @@
+namespace CYROTRA.App.Core.DTOs.Requests;
+
+public class ResendForgotReq
+{
+    public required string UserId { get; set; }
+}

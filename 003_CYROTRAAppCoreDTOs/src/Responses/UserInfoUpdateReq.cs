@@ -1,0 +1,9 @@
+namespace CYROTRA.App.Core.DTOs.Responses;
+
+public class UserInfoUpdateReq
+{
+    public string FirstName { get; set; }
+    public string SurName { get; set; }
+    public string MobileNumber { get; set; }
+    public string Address { get; set; }
+}

@@ -1,0 +1,11 @@
+using CYROTRA.App.Core.DTOs.Transport;
+
+namespace CYROTRA.App.Core.DTOs.VirtualOffice.Responses
+{
+    /// <summary>
+    /// Carries only the shared success flag and message.
+    /// </summary>
+    public class ActivateResponse :BaseResponse
+    {
+    }
+}

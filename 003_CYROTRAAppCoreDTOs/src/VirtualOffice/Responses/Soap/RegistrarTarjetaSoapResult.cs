@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+
+namespace CYROTRA.App.Core.DTOs.VirtualOffice.Responses.Soap
+{
+    /// <summary>
+    /// Root element is literally "xml", matching the other results.
+    /// </summary>
+    [XmlRoot("xml")]
+    public class RegistrarTarjetaSoapResult
+    {
+        public EstadoRespuestaSoapResult EstadoRespuesta { get; set; }
+    }
+}

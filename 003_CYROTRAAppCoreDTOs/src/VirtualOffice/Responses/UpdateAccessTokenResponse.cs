@@ -1,0 +1,10 @@
+namespace CYROTRA.App.Core.DTOs.VirtualOffice.Responses
+{
+    /// <summary>
+    /// Carries only the shared success flag and message.
+    /// </summary>
+    public class UpdateAccessTokenResponse : BaseResponse
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYROTRA.App.Maui.ViewModel.MauiInterfaces;
+
+/// <summary>
+/// Returns an identifier for the current device.
+/// </summary>
+public interface IGetDeviceInfo
+{
+    string GetDeviceId();
+}
