@@ -1,9 +1,10 @@
 using System.Net;
 using CYROTRA.App.Core.Domain.DataInterfaces;
-using CYROTRA.App.Core.Domain.Enums;
+using CYROTRA.App.Infrastructure.Shared.Enums;
 using CYROTRA.App.Core.Domain.Models;
 using CYROTRA.App.Core.DTOs;
 using CYROTRA.App.Core.Shared;
+using SesionManager = CYROTRA.App.Core.Shared.SesionManager;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using RestSharp;
@@ -30,17 +31,17 @@ public sealed class ApiClient : IApiClient
     public Task<RestApiResponse<TReceive>> Post<TSend, TReceive>(
         string url,
         TSend body,
-        bool? isLogin = null) where TSend : class =>
+        bool? isLogin = null) =>
         SendAsync<TSend, TReceive>(Method.Post, url, body, null, isLogin);
 
     public Task<RestApiResponse<TReceive>> Put<TSend, TReceive>(
         string url,
-        TSend body) where TSend : class =>
+        TSend body) =>
         SendAsync<TSend, TReceive>(Method.Put, url, body, null, null);
 
     public Task<RestApiResponse<TReceive>> Delete<TSend, TReceive>(
         string url,
-        TSend body) where TSend : class =>
+        TSend body) =>
         SendAsync<TSend, TReceive>(Method.Delete, url, body, null, null);
 
     public Task Delete(string url, IDictionary<string, string> parameters) =>
@@ -50,9 +51,9 @@ public sealed class ApiClient : IApiClient
     private async Task<RestApiResponse<TReceive>> SendAsync<TSend, TReceive>(
         Method httpMethod,
         string url,
-        TSend? body = null,
+        TSend? body = default,
         IDictionary<string, string>? queryParams = null,
-        bool? isLogin = null) where TSend : class
+        bool? isLogin = null)
     {
         ArgumentNullException.ThrowIfNull(BaseUrl);
 
@@ -73,7 +74,7 @@ public sealed class ApiClient : IApiClient
         }
 
         if (body is not null && httpMethod != Method.Get)
-            request.AddJsonBody(body);
+            request.AddJsonBody((object)body);
 
         // auth header
         if (!string.IsNullOrWhiteSpace(SesionManager.SessionInfo.Token))

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using CYROTRA.App.Core.DTOs;
 using CYROTRA.App.Core.DTOs.Common;
 using CYROTRA.App.Core.Shared;
+using SesionManager = CYROTRA.App.Core.Shared.SesionManager;
 using CYROTRA.App.Maui.ViewModel.MauiInterfaces;
 using CYROTRA.App.Maui.ViewModel.Util;
 using CommunityToolkit.Mvvm.ComponentModel;

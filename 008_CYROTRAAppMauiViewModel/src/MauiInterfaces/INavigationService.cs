@@ -9,15 +9,15 @@ namespace CYROTRA.App.Maui.ViewModel.MauiInterfaces;
 /// </summary>
 public interface INavigationService
 {
-    Task NavigateToAsync<TViewModel>(bool modal, bool animate = true, object parameter = null) where TViewModel : BaseViewModel;
+    Task NavigateToAsync<TViewModel>(bool modal = false, bool animated = true, object parameter = null) where TViewModel : BaseViewModel;
 
     Task NavigateToWeb(string url);
     
     void RemovePage<TViewModel>() where TViewModel : BaseViewModel;
 
-    Task NavigatePopAsync(bool animated);
+    Task NavigatePopAsync(bool animated = true);
 
-    Task NavigatePopModalAsync(bool animated);
+    Task NavigatePopModalAsync(bool animated = true);
 
     Task NavigatePopToRootAsync(bool animated);
 

@@ -321,7 +321,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             await HandlingError(async () =>
             {
-                if (type == AccountType.Postpaid)
+                if (type == AccountType.Postpago)
                 {
                     var balance = await _balanceBusiness.GetBalancePostpaid(supplyId);
                     Balance = balance.Balance;
@@ -517,8 +517,8 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             AccountDetails = $"{selectedAccount.Info.Name} - {selectedAccount.Info.SupplyId} - {selectedAccount.Info.Type}";
             // Exactly one panel is visible when the type is Postpaid or Prepaid; any other type
             // hides both.
-            PostpaidIsVisible = selectedAccount.Info.Type == AccountType.Postpaid;
-            PrepaidIsVisible = selectedAccount.Info.Type == AccountType.Prepaid;
+            PostpaidIsVisible = selectedAccount.Info.Type == AccountType.Postpago;
+            PrepaidIsVisible = selectedAccount.Info.Type == AccountType.Prepago;
 
             await GetBalance(selectedAccount.Info.SupplyId, selectedAccount.Info.Type);
             // Cleared only after the balance is loaded, so toggling to the 15-minute chart works

@@ -1,6 +1,5 @@
 using CYROTRA.App.Core.Application.Services.Interfaces;
 using CYROTRA.App.Core.DTOs.Transport;
-using CYROTRA.App.Core.Shared.Resources;
 using CYROTRA.App.Maui.ViewModel.Base;
 using CYROTRA.App.Maui.ViewModel.ViewModels;
 using CommunityToolkit.Mvvm.DependencyInjection;

@@ -185,7 +185,7 @@ public sealed class ConsumerGraphDetailViewModel : BaseViewModel
         await HandlingError(async () =>
         {
             // Any type other than Postpaid uses the prepaid balance.
-            var balance = type == AccountType.Postpaid ? await _balanceBusiness.GetBalancePostpaid(supplyId) : await _balanceBusiness.GetBalancePrepaid(supplyId);
+            BalanceDto balance = type == AccountType.Postpago ? await _balanceBusiness.GetBalancePostpaid(supplyId) : await _balanceBusiness.GetBalancePrepaid(supplyId);
             ProcessListConsumption(balance.DailyConsumption);
         });
     }

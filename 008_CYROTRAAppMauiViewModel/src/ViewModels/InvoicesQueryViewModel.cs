@@ -1,8 +1,6 @@
 using CYROTRA.App.Core.Application.Services.Interfaces;
 using CYROTRA.App.Core.DTOs.Common;
-using CYROTRA.App.Core.Shared.Constants;
 using CYROTRA.App.Maui.ViewModel.Base;
-using CYROTRA.App.Maui.ViewModel.Interfaces;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using CommunityToolkit.Mvvm.Input;
 using System.Collections.ObjectModel;

@@ -1,6 +1,5 @@
 using CYROTRA.App.Core.Application.Services.Interfaces;
 using CYROTRA.App.Core.DTOs.Requests;
-using CYROTRA.App.Maui.ViewModel.AppResources;
 using CYROTRA.App.Maui.ViewModel.Base;
 using CYROTRA.App.Maui.ViewModel.MauiInterfaces;
 using CommunityToolkit.Mvvm.DependencyInjection;

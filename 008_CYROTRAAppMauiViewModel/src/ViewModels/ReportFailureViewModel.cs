@@ -1,7 +1,6 @@
 using CYROTRA.App.Core.Application.Services.Interfaces;
 using CYROTRA.App.Core.DTOs.Common;
 using CYROTRA.App.Core.DTOs.Transport;
-using CYROTRA.App.Maui.ViewModel.AppResources;
 using CYROTRA.App.Maui.ViewModel.Base;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using CommunityToolkit.Mvvm.Input;

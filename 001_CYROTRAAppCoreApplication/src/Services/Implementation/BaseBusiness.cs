@@ -1,5 +1,6 @@
 using CYROTRA.App.Core.Domain.DataInterfaces;
 using CYROTRA.App.Core.Shared;
+using SesionManager = CYROTRA.App.Core.Shared.SesionManager;
 using Microsoft.Extensions.Configuration;
 
 namespace CYROTRA.App.Core.Application.Services.Implementation
