@@ -26,6 +26,7 @@ public abstract class BaseViewModel : ObservableObject, IDisposable
     private readonly ICrashService _crashService = Ioc.Default.GetRequiredService<ICrashService>();
     private readonly IConnectivityService _connectivityService = Ioc.Default.GetRequiredService<IConnectivityService>();
     private readonly IArchiveServices _archiveService = Ioc.Default.GetRequiredService<IArchiveServices>();
+    private readonly INotificationLocalService _notificationService = Ioc.Default.GetRequiredService<INotificationLocalService>();
     
     private bool _isBusy;
     private CancellationTokenSource _busyCts;
@@ -54,6 +55,7 @@ public abstract class BaseViewModel : ObservableObject, IDisposable
         NavigationService = _navigationService;
         CrashService = _crashService;
         ArchiveService = _archiveService;
+        NotificationService = _notificationService;
         IsLogued = true;
         ExpireIn = "00:00:00";
     }
@@ -62,8 +64,7 @@ public abstract class BaseViewModel : ObservableObject, IDisposable
     
     public INavigationService NavigationService { get; private set; }
     /// <summary>
-    /// FingerprintService and NotificationService are never assigned here, so they stay null unless
-    /// a derived class sets them.
+    /// FingerprintService is never assigned here, so it stays null unless a derived class sets it.
     /// </summary>
     public IFingerPrintService FingerprintService { get; private set; }
     

@@ -51,8 +51,10 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         private bool _chart30Visible;
         private AccountComboDto _selectedAccount;
         private ObservableCollection<PostpaidBalanceDto> _postPaidBalanceList;
-        public ObservableCollection<ISeries> Series30Days { get; set; } = [];
-        public ObservableCollection<ISeries> Series15Minutes { get; set; } = [];
+        public ObservableCollection<ISeries> Series30Days { get => _series30Days; set => SetProperty(ref _series30Days, value); }
+        private ObservableCollection<ISeries> _series30Days = [];
+        public ObservableCollection<ISeries> Series15Minutes { get => _series15Minutes; set => SetProperty(ref _series15Minutes, value); }
+        private ObservableCollection<ISeries> _series15Minutes = [];
 
         public bool AmmountPopUp
         {
@@ -72,10 +74,14 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             set { SetProperty(ref _rechargeValue, value); HelperTextRechargeValue = _businessLogic.ValidateRechargeValue(_rechargeValue); BtnIsEnabled = _businessLogic.IsValidRechargeValue(RechargeValue); }
         }
 
-        public Axis[] XAxes30Days { get; set; }
-        public Axis[] YAxes30Days { get; set; }
-        public Axis[] XAxes15Minutes { get; set; }
-        public Axis[] YAxes15Minutes { get; set; }
+        public Axis[] XAxes30Days { get => _xAxes30Days; set => SetProperty(ref _xAxes30Days, value); }
+        private Axis[] _xAxes30Days;
+        public Axis[] YAxes30Days { get => _yAxes30Days; set => SetProperty(ref _yAxes30Days, value); }
+        private Axis[] _yAxes30Days;
+        public Axis[] XAxes15Minutes { get => _xAxes15Minutes; set => SetProperty(ref _xAxes15Minutes, value); }
+        private Axis[] _xAxes15Minutes;
+        public Axis[] YAxes15Minutes { get => _yAxes15Minutes; set => SetProperty(ref _yAxes15Minutes, value); }
+        private Axis[] _yAxes15Minutes;
         public class FifteenMinuteConsumptionGroup
         {
             public string Time { get; set; }

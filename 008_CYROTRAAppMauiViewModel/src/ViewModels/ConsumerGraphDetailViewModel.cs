@@ -40,8 +40,10 @@ public sealed class ConsumerGraphDetailViewModel : BaseViewModel
 
     #region Propiedades de Graficcación
 
-    public Axis[] XAxes { get; set; }
-    public Axis[] YAxes { get; set; }
+    public Axis[] XAxes { get => _xAxes; set => SetProperty(ref _xAxes, value); }
+    private Axis[] _xAxes;
+    public Axis[] YAxes { get => _yAxes; set => SetProperty(ref _yAxes, value); }
+    private Axis[] _yAxes;
 
     #endregion Propiedades de Graficcación
 
@@ -55,7 +57,8 @@ public sealed class ConsumerGraphDetailViewModel : BaseViewModel
 
     #region Propiedades
 
-    public ObservableCollection<ISeries> Series { get; set; } = new ObservableCollection<ISeries>();
+    public ObservableCollection<ISeries> Series { get => _series; set => SetProperty(ref _series, value); }
+    private ObservableCollection<ISeries> _series = new ObservableCollection<ISeries>();
 
     #endregion Propiedades
 

@@ -60,6 +60,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         private bool _is2FAEnabled;
         private string _dispositivoId;
         private bool _isOtpValidation;
+        private LoginResponse _loginResponse;
 
         public LoginViewModel()
         {
@@ -90,9 +91,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             set
             {
                 SetProperty(ref _oTPCode, value);
-                // The OTP validation result goes into HelperTextPassword, not HelperTextOTPCode,
-                // so the password helper text changes while the code is typed.
-                HelperTextPassword = _loginBusiness.ValidateOTP(_oTPCode);
+                HelperTextOTPCode = _loginBusiness.ValidateOTP(_oTPCode);
                 Validate2FAButtonEnabled();
             }
         }
@@ -263,9 +262,9 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             await HandlingError(async () =>
             {
                 var query = await _loginBusiness.Login(User, Password, deviceType, DeviceId);
-                // The body runs only for a registered user with a token when no OTP check is
-                // pending. Anything else falls through with no navigation and no error.
-                if (!string.IsNullOrWhiteSpace(query.AccessToken) && query.Registered && !IsOtpValidation)
+                // The body runs only for a user with a token when no OTP check is pending. Anything
+                // else falls through with no navigation and no error.
+                if (!string.IsNullOrWhiteSpace(query.AccessToken) && !IsOtpValidation)
                 {
                     // A failure loading accounts or syncing the push token is reported but does
                     // not block sign-in; control still reaches the navigation below.
@@ -300,8 +299,9 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                         CrashService.CrashReport(ex);
                     }
 
-                    // Inside this block query.Registered is already true, so this branch and the
-                    // empty-token check below are never taken here.
+                    // A device that has not passed the one-time code yet gets the code popup; the
+                    // session starts once the code is validated.
+                    _loginResponse = query;
                     if (!query.Registered)
                     {
                         IsOtpValidation = true;
@@ -314,6 +314,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                         {
                             throw new AuthenticationException("Incorrect Login");
                         }
+                        StartSession(query);
                         await NavigationService.NavigateToAsync<HomeLoguedViewModel>(false, true);
                     }
                 }
@@ -339,6 +340,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             {
                 await _loginBusiness.ValidateTwoFactorAuthentication(OTPCode, DeviceId);
                 IsOtpValidation = false;
+                StartSession(_loginResponse);
                 await NavigationService.NavigateToAsync<HomeLoguedViewModel>(false, true);
                 // These flags are set after navigation has finished, and Dispose follows, so this
                 // instance is not used for a later login.

@@ -123,9 +123,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             {
                 var response = await _paymentBusiness.AddPayment(Amount.ToString(), CardNumber, Ccv, Dateconverted.ToString(), _isAdvance, _accounts);
                 OrderId = response.OrderId;
-                await NavigationService.NavigatePopAsync(true);
-                // IsVisible is set only after the pop completes and only when the payment call
-                // succeeded.
+                // The confirmation opens only when the payment call succeeded; Regresar leaves.
                 IsVisible = true;
             });
         }
