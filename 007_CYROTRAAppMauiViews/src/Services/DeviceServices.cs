@@ -73,11 +73,27 @@ public sealed class PermissionService : IPermissionService
     public Task<bool> CheckReadPhonestatePermission() => Check<Permissions.Phone>();
     public Task<bool> RequestReadPhonestatePermission() => Request<Permissions.Phone>();
 
-    private static async Task<bool> Check<T>() where T : Permissions.BasePermission, new() =>
-        await Permissions.CheckStatusAsync<T>() == PermissionStatus.Granted;
+    private static Task<bool> Check<T>() where T : Permissions.BasePermission, new() =>
+        Granted(Permissions.CheckStatusAsync<T>);
 
-    private static async Task<bool> Request<T>() where T : Permissions.BasePermission, new() =>
-        await Permissions.RequestAsync<T>() == PermissionStatus.Granted;
+    internal static Task<bool> Request<T>() where T : Permissions.BasePermission, new() =>
+        Granted(Permissions.RequestAsync<T>);
+
+    /// <summary>
+    /// A platform without runtime permissions (MAUI's Permissions are not implemented there) lets
+    /// the app do what it asks.
+    /// </summary>
+    private static async Task<bool> Granted(Func<Task<PermissionStatus>> status)
+    {
+        try
+        {
+            return await status() == PermissionStatus.Granted;
+        }
+        catch (NotImplementedException)
+        {
+            return true;
+        }
+    }
 }
 
 public sealed class NotificationLocalService : INotificationLocalService
@@ -91,6 +107,6 @@ public sealed class NotificationLocalService : INotificationLocalService
 
     public async Task RequestPermission()
     {
-        await Permissions.RequestAsync<Permissions.PostNotifications>();
+        await PermissionService.Request<Permissions.PostNotifications>();
     }
 }
