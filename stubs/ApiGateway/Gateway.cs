@@ -30,7 +30,6 @@ public static class Gateway
         [property: JsonPropertyName("expire_in")] int ExpireIn,
         [property: JsonPropertyName("registered")] bool Registered);
 
-    const int SessionSeconds = 1800;
     const string UnauthorizedBody = "{\"type\":\"https://httpstatuses.com/401\",\"title\":\"Unauthorized\",\"status\":401}";
     static readonly JsonSerializerOptions ReadOptions = new(JsonSerializerDefaults.Web);
     static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
@@ -69,7 +68,7 @@ public static class Gateway
             var registered = user.Devices.Contains(body.TokenID ?? "");
             if (!registered)
                 state.Otps[body.TokenID ?? ""] = (user.Email, state.SendCode("OTP", user.Email, 5));
-            return Json(new LoginReply(state.NewToken(user), "Bearer", SessionSeconds, registered));
+            return Json(new LoginReply(state.NewToken(user), "Bearer", state.SessionSeconds, registered));
         });
 
         open.MapGet("/auth/send-OTP", (HttpContext context) =>
@@ -162,7 +161,7 @@ public static class Gateway
             var user = Me(context);
             (user.FirstName, user.Surname, user.MobileNumber, user.Address) =
                 (body.FirstName ?? user.FirstName, body.SurName ?? user.Surname, body.MobileNumber ?? user.MobileNumber, body.Address ?? user.Address);
-            return Json(new LoginReply(state.NewToken(user), "Bearer", SessionSeconds, true));
+            return Json(new LoginReply(state.NewToken(user), "Bearer", state.SessionSeconds, true));
         });
 
         api.MapDelete("/account", (HttpContext context) =>
@@ -278,8 +277,9 @@ public static class Gateway
         });
 
         // The total goes, in this order: to the wallet of the first account when it is an advance;
-        // otherwise to the unpaid invoices of the postpaid accounts, oldest first, and what is left
-        // to the first account (prepaid credit, or postpaid wallet).
+        // otherwise to the oldest unpaid invoice of each listed postpaid account (the app lists an
+        // account once for each invoice chosen), then to their other unpaid invoices, oldest first,
+        // and what is left to the first account (prepaid credit, or postpaid wallet).
         api.MapPost("/payment/add-payment", async (HttpContext context) =>
         {
             var body = await Body<PaymentBody>(context);
@@ -301,9 +301,10 @@ public static class Gateway
             var applied = accounts.ToDictionary(a => a!, _ => 0m);
             var rest = total;
             if (!body.IsAdvance)
-                foreach (var account in accounts.Where(a => !a!.Prepaid))
+                foreach (var (account, invoices) in body.Accounts!.Select(id => (state.AccountOf(user, id), 1))
+                             .Concat(accounts.Select(a => (a, int.MaxValue))).Where(p => !p.Item1!.Prepaid))
                 {
-                    var used = state.PayInvoices(account!, rest);
+                    var used = state.PayInvoices(account!, rest, invoices);
                     applied[account!] += used;
                     rest -= used;
                 }

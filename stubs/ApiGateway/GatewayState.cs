@@ -116,6 +116,8 @@ public sealed class GatewayState
     public Dictionary<string, string> Tokens { get; } = [];
     /// <summary>Pending one-time codes by device (tokenID).</summary>
     public Dictionary<string, (string Email, string Code)> Otps { get; } = [];
+    /// <summary>Session length, in seconds, that a login or a profile change grants.</summary>
+    public int SessionSeconds { get; set; }
 
     public GatewayState(string seedPath)
     {
@@ -134,6 +136,7 @@ public sealed class GatewayState
             list.Clear();
         Tokens.Clear();
         Otps.Clear();
+        SessionSeconds = 1800;
         _nextInvoice = 880001;
         _nextPayment = 550001;
         foreach (var account in Accounts)
@@ -215,11 +218,11 @@ public sealed class GatewayState
     public decimal BalanceOf(SupplyAccount account) =>
         account.Prepaid ? account.Balance : Invoices.Where(i => i.Account == account.SupplyId).Sum(i => i.Pending);
 
-    /// <summary>Pays the account's unpaid invoices, oldest first, and returns how much it used.</summary>
-    public decimal PayInvoices(SupplyAccount account, decimal amount)
+    /// <summary>Pays the account's unpaid invoices (at most that many), oldest first, and returns how much it used.</summary>
+    public decimal PayInvoices(SupplyAccount account, decimal amount, int invoices = int.MaxValue)
     {
         var used = 0m;
-        foreach (var invoice in Invoices.Where(i => i.Account == account.SupplyId && i.Pending > 0).OrderBy(i => i.DueDate))
+        foreach (var invoice in Invoices.Where(i => i.Account == account.SupplyId && i.Pending > 0).OrderBy(i => i.DueDate).Take(invoices))
         {
             var part = Math.Min(amount - used, invoice.Pending);
             invoice.Pending -= part;

@@ -1,6 +1,6 @@
-// Stands in for the phone (the device and its platform): the Essentials a phone's platform
-// supplies, the alert service MAUI asks the platform for, and the minimal handlers that put the
-// window and the shown pages on the "screen".
+// Stands in for the phone (the device and its platform): the Essentials and the named font sizes
+// a phone's platform supplies, the alert service MAUI asks the platform for, and the minimal
+// handlers that put the window and the shown pages on the "screen".
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -25,6 +25,7 @@ internal static class Essentials
         Set(typeof(FileSystem), "SetCurrent", new CacheFileSystem(cache));
         Set(typeof(PhoneDialer), "SetDefault", new Dialer(print));
         Set(typeof(Launcher), "SetDefault", new FileLauncher(print));
+        DependencyService.Register<IFontNamedSizeService, NamedFontSizes>();
     }
 
     private static void Set(Type essentials, string method, object implementation) =>
@@ -77,6 +78,21 @@ internal static class Essentials
         public string AppDataDirectory => cache;
         public Task<Stream> OpenAppPackageFileAsync(string filename) => throw new FileNotFoundException(filename);
         public Task<bool> AppPackageFileExistsAsync(string filename) => Task.FromResult(false);
+    }
+
+    /// <summary>The sizes in points a phone gives the named font sizes (FontSize="Large" in XAML).</summary>
+    private sealed class NamedFontSizes : IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10,
+            NamedSize.Caption => 12,
+            NamedSize.Medium => 17,
+            NamedSize.Large => 22,
+            NamedSize.Title => 24,
+            NamedSize.Body or NamedSize.Subtitle => 16,
+            _ => 14,
+        };
     }
 
     private sealed class Dialer(Action<string> print) : IPhoneDialer

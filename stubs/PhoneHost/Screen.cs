@@ -83,7 +83,8 @@ internal sealed class Screen(string pictures)
                 return;
             case ComboBoxEdit combo:
                 var items = combo.ItemsSource?.Cast<object>().ToList() ?? [];
-                Line(depth, $"{Number(combo, items.Count, i => combo.SelectedItem = items[i])} {combo.LabelText}: «{combo.SelectedItem}»  elija: {string.Join(" · ", items.Select((item, i) => $"{i + 1} {item}"))}{disabled}");
+                string Shown(object item) => combo.DisplayMember is { } member ? item?.GetType().GetProperty(member)?.GetValue(item)?.ToString() : item?.ToString();
+                Line(depth, $"{Number(combo, items.Count, i => combo.SelectedItem = items[i])} {combo.LabelText}: «{Shown(combo.SelectedItem)}»  elija: {string.Join(" · ", items.Select((item, i) => $"{i + 1} {Shown(item)}"))}{disabled}");
                 return;
             case Picker picker:
                 var options = picker.Items;

@@ -2,7 +2,6 @@ using CYROTRA.App.Core.DTOs.Common;
 using CYROTRA.App.Core.Shared.SesionManager;
 using CYROTRA.App.Maui.ViewModel.Base;
 using CYROTRA.App.Maui.ViewModel.MauiInterfaces;
-using CYROTRA.App.Maui.ViewModel.Util;
 
 namespace CYROTRA.App.Maui.Services;
 
@@ -79,8 +78,8 @@ public sealed class NavigationService(IServiceProvider services) : INavigationSe
         SessionInfo.AccountInfo = Array.Empty<AccountDto>();
         while (Navigation.ModalStack.Count > 0)
             await Navigation.PopModalAsync(false);
-        await Shell.Current.GoToAsync("//" + Routes.Home);
-        await Navigation.PopToRootAsync(false);
+        // A new shell: the welcome page as the root, and the next session's pages made anew.
+        Shell.Current.Window.Page = new AppShell();
     }
 
     public Task LogoutSession() => Logout();
