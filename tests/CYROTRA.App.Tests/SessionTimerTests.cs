@@ -19,4 +19,18 @@ public class SessionTimerTests
         await expired.Task.WaitAsync(TimeSpan.FromSeconds(10));
         Assert.Equal(new[] { 1, 0 }, ticks);
     }
+
+    [Fact]
+    public async Task ANewSessionReplacesTheRunningCountdown()
+    {
+        var timer = new SessionTimer();
+        var expiries = 0;
+        timer.OnSessionExpired += () => Interlocked.Increment(ref expiries);
+
+        timer.Start(60);
+        timer.Start(1);
+
+        await Task.Delay(3500);
+        Assert.Equal(1, expiries);
+    }
 }

@@ -64,7 +64,7 @@ public class CardAndPaymentJobs(AppFixture app) : AppJob(app)
         Pick("Selecciona un contrato...", Prepaid);
         Tap("Usar anticipo");
         Type("Monto a utilizar", "150");
-        Assert.Contains("Se ha solicitado el uso de RD$ 150.00 de su adelanto.", Tap("Confirmar"));
+        Assert.Contains("Se ha solicitado el uso de RD$ 150.00 de su anticipo.", Tap("Confirmar"));
         Assert.Equal((50m, 970.50m), (Account(Prepaid).Wallet, Account(Prepaid).Balance));
     }
 

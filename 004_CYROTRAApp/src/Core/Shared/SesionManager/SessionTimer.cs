@@ -11,6 +11,8 @@ public sealed class SessionTimer : ISessionTimer
     public void Start(int durationInSeconds)
     {
         _remainingSeconds = durationInSeconds;
+        // A new session replaces the running one's timer, so only one counts down.
+        _timer?.Dispose();
         // Due time 0 fires the first tick at once; ticks run on thread-pool threads.
         _timer = new Timer(OnTimedEvent, null, 0, 1000); // 每秒觸發一次
     }
