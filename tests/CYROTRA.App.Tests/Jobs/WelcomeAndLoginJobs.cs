@@ -35,6 +35,7 @@ public class WelcomeAndLoginJobs(AppFixture app) : AppJob(app)
         Answer("Aceptar");
         var resent = State.Codes.Last(code => code.Kind == "OTP").Code;
         Assert.NotEqual(first, resent);
+        Assert.Contains("Código: «»  (*Requerido)", Type("Código", ""));
         Type("Código", resent);
         Tap("Confirmar");
         Assert.Contains("Inicio ══", WaitFor("Menú:"));
