@@ -65,7 +65,7 @@ public sealed class Card
     public bool Validated { get; set; }
     public string? ValidationCode { get; set; }
     /// <summary>The name the app shows and sends back for this card.</summary>
-    public string Masked => $"{Number[..4]} **** **** {Number[^4..]}";
+    public string Masked => Number[^4..];
     public string Type => Number[0] switch { '4' => "Visa", '5' or '2' => "Mastercard", '3' => "American Express", _ => "Tarjeta" };
 }
 

@@ -25,14 +25,14 @@ public class CardAndPaymentJobs(AppFixture app) : AppJob(app)
         Assert.Equal(("ANA PEREZ", "Viajes", 7, 2031, "321", false), (added.NameOnCard, added.Alias, added.Month, added.Year, added.Cvv, added.Validated));
 
         Tap("Actualizar");
-        TapAfter("4012 **** **** 1881", "Validar");
+        TapAfter("**** **** **** 1881", "Validar");
         Type("Código", State.Codes.Last(c => c.Kind == "Card validation code").Code);
         TapAfter("Código", "Validar");
         Answer("Aceptar");
         Assert.True(added.Validated);
-        Assert.Contains("4012 **** **** 1881\nVisa\nValidada", Screen);
+        Assert.Contains("**** **** **** 1881\nVisa\nValidada", Screen);
 
-        TapAfter("5555 **** **** 4444", "Eliminar");
+        TapAfter("**** **** **** 4444", "Eliminar");
         Answer("Aceptar");
         Assert.DoesNotContain(State.Cards, c => c.Number == "5555555555554444");
         Assert.DoesNotContain("5555", Screen);
@@ -102,7 +102,7 @@ public class CardAndPaymentJobs(AppFixture app) : AppJob(app)
     /// <summary>On the payment method page: the seeded validated card, then its month, year and CVV.</summary>
     private static string PayWithSeededCard()
     {
-        Pick("Selecciona una tarjeta...", "4111 **** **** 1111");
+        Pick("Selecciona una tarjeta...", "1111");
         Tap("Continuar");
         Pick("Mes", "12");
         Pick("Año", "2030");
