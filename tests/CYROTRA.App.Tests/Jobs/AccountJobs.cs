@@ -114,16 +114,4 @@ public class AccountJobs(AppFixture app) : AppJob(app)
         WaitFor("(Llamar)");
         Assert.Contains("marcador abierto con el número 8002976872", Tap("Llamar"));
     }
-
-    /// <summary>From the login page: signs in and passes the one-time code the gateway sent last.</summary>
-    private static string SignIn(string email, string password)
-    {
-        Type("Correo electrónico", email);
-        Type("Contraseña", password);
-        Tap("Iniciar sesión");
-        WaitFor("Código");
-        Type("Código", State.Codes.Last(code => code.Kind == "OTP").Code);
-        Tap("Confirmar");
-        return WaitFor("Menú:");
-    }
 }

@@ -73,8 +73,14 @@ public abstract class AppJob
     protected static string LogIn()
     {
         Tap("Iniciar sesión");
-        Type("Correo electrónico", Email);
-        Type("Contraseña", Password);
+        return SignIn(Email, Password);
+    }
+
+    /// <summary>From the login page: signs in and passes the one-time code the gateway sent last.</summary>
+    protected static string SignIn(string email, string password)
+    {
+        Type("Correo electrónico", email);
+        Type("Contraseña", password);
         Tap("Iniciar sesión");
         WaitFor("Código");
         Type("Código", State.Codes.Last(code => code.Kind == "OTP").Code);
