@@ -6,7 +6,6 @@ namespace CYROTRA.App.Maui.Views;
 public partial class LogoutPage : ContentPage
 {
     private readonly LogoutViewModel _logoutVm;
-    private bool _initialized;
 
     public LogoutPage()
     {
@@ -18,11 +17,6 @@ public partial class LogoutPage : ContentPage
     protected override async void OnAppearing()
     {
         base.OnAppearing();
-
-        if (_initialized)
-            return;
-
-        _initialized = true;
 
         await _logoutVm.OnInitializeAsync(null);
     }

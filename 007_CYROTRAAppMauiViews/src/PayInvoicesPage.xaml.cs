@@ -6,7 +6,6 @@ namespace CYROTRA.App.Maui.Views;
 public partial class PayInvoicesPage : ContentPage
 {
     private readonly PayInvoicesViewModel _payInvoicesVm;
-    private bool _initialized;
 
     public PayInvoicesPage()
     {
@@ -18,11 +17,6 @@ public partial class PayInvoicesPage : ContentPage
     protected override async void OnAppearing()
     {
         base.OnAppearing();
-
-        if (_initialized)
-            return;
-
-        _initialized = true;
 
         await _payInvoicesVm.OnInitializeAsync(null);
     }

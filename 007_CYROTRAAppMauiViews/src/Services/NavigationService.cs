@@ -39,7 +39,12 @@ public sealed class NavigationService(IServiceProvider services) : INavigationSe
 
         page = Navigation.NavigationStack.Skip(1).LastOrDefault(p => p?.BindingContext is TViewModel);
         if (page == null)
+        {
+            // A menu page is its section's root: leaving it goes to the menu's first entry, Inicio.
+            if (Shell.Current.CurrentPage?.BindingContext is TViewModel)
+                Shell.Current.CurrentItem = Shell.Current.Items[0];
             return;
+        }
 
         if (page == Navigation.NavigationStack[^1])
             _ = Navigation.PopAsync();
@@ -74,6 +79,7 @@ public sealed class NavigationService(IServiceProvider services) : INavigationSe
 
     public async Task Logout()
     {
+        services.GetRequiredService<ISessionTimer>().Stop();
         SessionInfo.Token = string.Empty;
         SessionInfo.AccountInfo = Array.Empty<AccountDto>();
         while (Navigation.ModalStack.Count > 0)
@@ -82,5 +88,5 @@ public sealed class NavigationService(IServiceProvider services) : INavigationSe
         Shell.Current.Window.Page = new AppShell();
     }
 
-    public Task LogoutSession() => Logout();
+    public Task LogoutSession() => Shell.Current.Dispatcher.DispatchAsync(Logout);
 }

@@ -61,6 +61,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         private string _dispositivoId;
         private bool _isOtpValidation;
         private LoginResponse _loginResponse;
+        private static System.Action _sessionExpired;
 
         public LoginViewModel()
         {
@@ -240,9 +241,11 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             HelperTextPassword = string.Empty;
             HelperTextUser = string.Empty;
             PopUpForgotPassIsOpen = false;
-            // This subscribes on every construction and is never removed, so each instance stays
-            // reachable from the session manager and shows its own expiry message.
-            _sessionManager.OnSessionExpired += LogoutSesion;
+            // The newest login page listens in place of the one before, so the end of a session
+            // is told once.
+            _sessionManager.OnSessionExpired -= _sessionExpired;
+            _sessionExpired = LogoutSesion;
+            _sessionManager.OnSessionExpired += _sessionExpired;
             _sessionManager.SetUpdateAction(UpdateRemainingTime);
         }
 
@@ -451,6 +454,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             await HandlingError(async () =>
             {
                 await MessageService.ShowMessage(ResourcesVm.TittleAtention, "La sesión ha finalizado.", ResourcesVm.ButtonOk);
+                await NavigationService.LogoutSession();
             });
         }
 

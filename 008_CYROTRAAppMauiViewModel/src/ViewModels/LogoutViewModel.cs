@@ -18,7 +18,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
 
         /// <summary>
         /// async void, so the base initialization runs without waiting for the dialog. Cancelling
-        /// removes this page and clears the token; accepting runs the full logout.
+        /// removes this page; accepting runs the full logout.
         /// </summary>
         private async void Logout()
         {
@@ -26,7 +26,6 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             if (!result)
             {
                 NavigationService.RemovePage<LogoutViewModel>();
-                SessionInfo.Token = string.Empty;
             }
             else
             {

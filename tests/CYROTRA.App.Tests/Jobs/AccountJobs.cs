@@ -68,10 +68,10 @@ public class AccountJobs(AppFixture app) : AppJob(app)
         LogIn();
         Assert.Matches(@"La sesión expira en: 00:00:0[1-8]", Phone.Do("back"));
         WaitFor("La sesión expira en: 00:00:01");
-        WaitFor("La sesión ha finalizado.");
-        // Every login page the app has made tells of the end.
-        while (Screen.Contains("La sesión ha finalizado."))
-            Answer("Aceptar");
+        Assert.Single(Regex.Matches(WaitFor("La sesión ha finalizado."), "La sesión ha finalizado."));
+        var welcome = Answer("Aceptar");
+        Assert.Contains("Bienvenido ══", welcome);
+        Assert.DoesNotContain("Menú:", welcome);
     }
 
     [Fact]
@@ -85,10 +85,11 @@ public class AccountJobs(AppFixture app) : AppJob(app)
         Tap("Actualizar");
         Answer("Aceptar");
         WaitFor("Sus datos fueron actualizados correctamente.");
-        Answer("Aceptar");
+        Assert.Contains("Inicio ══", Answer("Aceptar"));
         var user = State.FindUser(Email)!;
         Assert.Equal(("8295550000", "Calle Sol 3, Santiago"), (user.MobileNumber, user.Address));
 
+        Menu("Perfil");
         Tap("Eliminar cuenta");
         Answer("Aceptar");
         WaitFor("Su cuenta fue eliminada.");
@@ -101,6 +102,11 @@ public class AccountJobs(AppFixture app) : AppJob(app)
     {
         LogIn();
         Menu("Cerrar sesión");
+        var home = Answer("Cancelar");
+        Assert.Contains("Inicio ══", home);
+        Assert.Contains("Menú:", home);
+        Menu("Cerrar sesión");
+        WaitFor("¿Seguro que desea cerrar sesión?");
         var welcome = Answer("Aceptar");
         Assert.Contains("Bienvenido ══", welcome);
         Assert.DoesNotContain("Menú:", welcome);
@@ -113,5 +119,8 @@ public class AccountJobs(AppFixture app) : AppJob(app)
         Menu("Atención al cliente");
         WaitFor("(Llamar)");
         Assert.Contains("marcador abierto con el número 8002976872", Tap("Llamar"));
+        Menu("Atención al cliente");
+        WaitFor("(Cerrar)");
+        Assert.Contains("Inicio ══", Tap("Cerrar"));
     }
 }

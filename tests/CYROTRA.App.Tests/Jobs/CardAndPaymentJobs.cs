@@ -80,6 +80,8 @@ public class CardAndPaymentJobs(AppFixture app) : AppJob(app)
         PayWithSeededCard();
         Assert.All(oldest, invoice => Assert.Equal(0m, invoice.Pending));
         Assert.Single(State.Invoices, i => i.Pending > 0);
+        var unpaid = Tap("Regresar");
+        Assert.All(oldest, invoice => Assert.DoesNotContain($"Recibo: {invoice.Number}", unpaid));
     }
 
     [Fact]

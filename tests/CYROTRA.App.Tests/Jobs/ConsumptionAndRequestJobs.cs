@@ -19,6 +19,7 @@ public class ConsumptionAndRequestJobs(AppFixture app) : AppJob(app)
         Assert.Contains("Su reporte de falla fue registrado.", Send("Tipo de avería... ", "Cable caído", "Enviar Reporte"));
         var request = State.Requests.Single();
         Assert.Equal(("Fault report", Office, 3L, "8095550199", "Cable caído frente a la casa"), (request.Kind, request.Account, request.Type, request.Phone, request.Description));
+        Assert.Contains("Inicio ══", Answer("Aceptar"));
     }
 
     [Fact]
