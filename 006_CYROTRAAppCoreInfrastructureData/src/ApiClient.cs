@@ -133,7 +133,7 @@ public sealed class ApiClient : IApiClient
 
         RestRequest request = new(fullUrl, Method.Delete);
         request = AddBearerToken(request);
-        await SendRequestWithRetries<string>(request, fullUrl, Method.Delete);
+        ProcessResponse(await SendRequestWithRetries<string>(request, fullUrl, Method.Delete));
     }
 
     private RestRequest AddBearerToken(RestRequest request)
@@ -167,13 +167,13 @@ public sealed class ApiClient : IApiClient
                 case HttpStatusCode.OK:
                     return HandleSuccessResponse(response);
                 // A 401 or 403 ends the session only when the body matches the exact
-                // problem-details shape checked below. Any other 401/403 body is parsed like a 200
-                // result.
+                // problem-details shape checked below. Any other 401/403 body is read only for a
+                // login call, and never counts as a success.
                 case HttpStatusCode.Unauthorized or HttpStatusCode.Forbidden:
                     if (CheckUnauthorizedResponse(response))
                         throw new AuthenticationException("La sesión ha finalizado");
 
-                    return HandleSuccessResponse(response);
+                    return HandleUnauthorizedOrForbidden(response, isLogin);
 
                 case HttpStatusCode.NotFound:
                     HandleNotFoundStatusCode(response);
@@ -244,9 +244,9 @@ public sealed class ApiClient : IApiClient
     private static RestApiResponse<TResponse> HandleSuccessResponse<TResponse>(RestResponse<TResponse> response)
     {
         var result = new RestApiResponse<TResponse>();
-        // Any body containing the text "PDF" is returned as raw bytes. TResponse must then be
-        // byte[], or the cast throws InvalidCastException.
-        if (response.Content.Contains("PDF"))
+        // A body that starts as a PDF file does ("%PDF") is returned as raw bytes. TResponse must
+        // then be byte[], or the cast throws InvalidCastException.
+        if (response.Content.StartsWith("%PDF"))
         {
             byte[] bytes = response.RawBytes;
             result.Data.Add((TResponse)(object)bytes);

@@ -16,7 +16,7 @@ public class ApiRetries
         int currentDelay = baseDelayMilliseconds;
         RestResponse<TResponse> response;
 
-        RestClient _client = new (baseUrl);
+        RestClient _client;
 
         // The RestClient options route is used only when IsAndroid13 is set. Its callback accepts
         // a server certificate only when the TLS policy reports no errors.
@@ -82,6 +82,7 @@ public class ApiRetries
             }
         }
 
+        _client.Dispose();
         return response;
     }
 

@@ -3,7 +3,6 @@
 using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using System.Text.RegularExpressions;
 
 namespace ApiGateway;
 
@@ -430,11 +429,6 @@ public static class Gateway
 
     static IResult Conflict(string message) => Json(new { message }, 409);
 
-    /// <summary>
-    /// The app takes any reply holding the text "PDF" (some clients ignore case) for a file, so
-    /// that text never appears in a JSON reply: its first letter is written as a \u escape.
-    /// </summary>
     static IResult Json(object value, int status = 200) =>
-        Results.Content(Regex.Replace(JsonSerializer.Serialize(value), "[Pp](?=[Dd][Ff])", m => m.Value == "P" ? "\\u0050" : "\\u0070"),
-            "application/json", statusCode: status);
+        Results.Content(JsonSerializer.Serialize(value), "application/json", statusCode: status);
 }

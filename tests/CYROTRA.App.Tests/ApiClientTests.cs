@@ -36,8 +36,9 @@ public class ApiClientTests(GatewayFixture gateway)
         Assert.Equal(4, accounts.Count);
         Assert.Contains(accounts, a => a.Type == AccountType.Prepago && a.Wallet > 0);
 
-        var alias = await client.Put<UpdateAliasReq, string>("/customer/update-alias", new UpdateAliasReq { Account = accounts[0].SupplyId, Alias = "Casa nueva" });
+        var alias = await client.Put<UpdateAliasReq, string>("/customer/update-alias", new UpdateAliasReq { Account = accounts[0].SupplyId, Alias = "Recibos en PDF" });
         Assert.Empty(alias.Data);
+        Assert.Contains((await client.Get<AccountDto>("/customer/accounts", NoParameters)).Data, a => a.Alias == "Recibos en PDF");
 
         var invoice = gateway.State.Invoices[0];
         var pdf = (await client.Get<byte[]>("/invoice/download", new Dictionary<string, string>
@@ -55,6 +56,10 @@ public class ApiClientTests(GatewayFixture gateway)
         var conflict = await Assert.ThrowsAsync<BusinessException>(() => client.Post<RegisterUserRequest, RegisterResponse>("/auth/register",
             new RegisterUserRequest("Ana Pérez", GatewayFixture.Email, "Clave2025", "Clave2025", "00112345678", "8095550000", "device-1")));
         Assert.Equal("Cliente ya existe.", conflict.Message);
+
+        client.BearerToken = (await client.Post<LoginRequest, LoginResponse>("/auth/login", Login, true)).Data.Single().AccessToken;
+        var missing = await Assert.ThrowsAsync<BusinessException>(() => client.Delete("/card/delete-card", new Dictionary<string, string> { { "cardNumber", "0000" } }));
+        Assert.Equal("La tarjeta no existe.", missing.Message);
 
         client.BearerToken = "ended-session";
         var ended = await Assert.ThrowsAsync<AuthenticationException>(() => client.Get<AccountDto>("/customer/accounts", NoParameters));

@@ -36,6 +36,7 @@ public class BusinessRulesTests
     [InlineData("", Required)]
     [InlineData("abcdefgh", BadPassword)]
     [InlineData("Ab", BadPassword)]
+    [InlineData("Abcdefg", BadPassword)]
     [InlineData("Abcdefgh", null)]
     public void Password(string password, string? error) => Assert.Equal(error, User.ValidatePassword(password));
 

@@ -139,11 +139,11 @@ public sealed class ApiClient : IApiClient
         if (string.IsNullOrWhiteSpace(response.Content))
             return api;
 
-        // Branch order matters: the PDF test runs first, so a JSON reply that contains "PDF"
-        // anywhere in its text is taken as raw bytes.
+        // Branch order matters: the PDF test runs first, so a reply that starts as a PDF file
+        // does ("%PDF") is taken as raw bytes.
         switch (true)
         {
-            case true when response.Content.Contains("PDF", StringComparison.OrdinalIgnoreCase):
+            case true when response.Content.StartsWith("%PDF", StringComparison.Ordinal):
                 // This cast throws InvalidCastException unless T is byte[].
                 api.Data.Add((T)(object)response.RawBytes!);
                 break;

@@ -24,11 +24,11 @@ public sealed class UserBusiness : BasePhoneBusiness, IUserBusiness
     private static string INVALID_REPASSWORD = "Las contraseñas deben coincidir.";
     private static string INVALID_EMAIL = "Email incorrecto.";
     /// <summary>
-    /// Requires at least one lowercase and one uppercase letter anywhere in the string; any other
-    /// characters are allowed.
+    /// Requires at least 8 characters with one lowercase and one uppercase letter anywhere in the
+    /// string; any other characters are allowed.
     /// </summary>
-    private static string PASSWORD_REGEX = @"^(?=.*[a-z])(?=.*[A-Z])(.+)$";
-    private static string EMAIL_REGEX = @"^[\w-\.]+@([\w -]+\.)+[\w-]{2,4}$";
+    private static string PASSWORD_REGEX = @"^(?=.*[a-z])(?=.*[A-Z])(.{8,})$";
+    private static string EMAIL_REGEX = @"^[\w-\.]+@([\w-]+\.)+[\w-]{2,4}$";
 
     public UserBusiness(IApiClient apiClient, IConfiguration configuration, ISessionManager sessionManager) : base(apiClient, configuration)
     {
