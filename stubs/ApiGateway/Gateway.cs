@@ -186,13 +186,13 @@ public static class Gateway
         });
 
         // add-group and update-group put the listed accounts in the group (update-group first
-        // empties it); delete-group takes the listed accounts out of it.
+        // empties it); delete-group takes the listed accounts out of it, and they must be in it.
         async Task<IResult> SetGroup(HttpContext context, bool replace, bool clear)
         {
             var body = await Body<GroupBody>(context);
             var user = Me(context);
             var accounts = (body.Accounts ?? []).Where(id => id is not null).Select(id => state.AccountOf(user, id)).ToList();
-            if (accounts.Any(a => a is null) || string.IsNullOrWhiteSpace(body.Name))
+            if (accounts.Any(a => a is null) || string.IsNullOrWhiteSpace(body.Name) || clear && accounts.Any(a => a!.Group != body.Name))
                 return Conflict("El grupo o alguno de sus contratos no existe.");
             if (replace)
                 foreach (var account in state.AccountsOf(user).Where(a => a.Group == body.Name))

@@ -84,15 +84,21 @@ public abstract class BaseViewModel : ObservableObject, IDisposable
         {
             // Cancelling and replacing the token source runs only when the value really changes,
             // so repeated sets to the same value start no extra delay.
-            if (SetProperty(ref _isBusy, value))
+            if (_isBusy != value)
             {
+                _isBusy = value;
                 // Cancelar cualquier tarea de mostrado en progreso
                 _busyCts?.Cancel();
-                // Setting false only cancels the pending delay and starts no new one.
+                // Setting true is told only after the delay, so a short operation never shows
+                // the indicator; setting false cancels the pending delay and is told at once.
                 if (value)
                 {
                     _busyCts = new CancellationTokenSource();
                     _ = DelayShowBusyAsync(_busyCts.Token);
+                }
+                else
+                {
+                    OnPropertyChanged();
                 }
             }
         }

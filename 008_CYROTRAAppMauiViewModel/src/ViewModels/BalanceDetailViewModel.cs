@@ -192,6 +192,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                 if (value)
                 {
                     BtnToolbarSecondChecked = false;
+                    BtnFirstCheckedColor = "#212121";
                     BtnSecondCheckedColor = "#ACACAC";
                     Chart30Visible = true;
                     Chart15Visible = false;
@@ -199,7 +200,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                 }
                 else
                 {
-                    BtnFirstCheckedColor = "#212121";
+                    BtnFirstCheckedColor = "#ACACAC";
                 }
             }
         }
@@ -235,13 +236,14 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                     // recolours it, so there is no recursion back into this branch.
                     BtnToolbarFirstChecked = false;
                     BtnFirstCheckedColor = "#ACACAC";
+                    BtnSecondCheckedColor = "#212121";
                     Chart15Visible = true;
                     Chart30Visible = false;
                     Update15MinutesChart();
                 }
                 else
                 {
-                    BtnSecondCheckedColor = "#212121";
+                    BtnSecondCheckedColor = "#ACACAC";
                 }
             }
         }

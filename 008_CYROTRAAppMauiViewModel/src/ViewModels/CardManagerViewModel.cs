@@ -169,7 +169,7 @@ public class CardManagerViewModel : BaseViewModel
             var response = await _loginBusiness.GetCards();
             // OrderBy is stable and false sorts before true, so unvalidated cards come first and
             // keep their service order within each group.
-            CardsList = new ObservableCollection<CreditCardDto>(response.OrderBy(x => !x.Validated));
+            CardsList = new ObservableCollection<CreditCardDto>(response.OrderBy(x => x.Validated));
         });
     }
     private async Task DeleteCard(CreditCardDto parameter)

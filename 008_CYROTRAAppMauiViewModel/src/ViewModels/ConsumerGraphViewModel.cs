@@ -325,15 +325,14 @@ public sealed class ConsumerGraphViewModel : BaseViewModel
                 return;
             }
 
-            // The new name is written before both calls, so the delete and the create both receive
-            // the new name.
-            SelectedGroup.Group = GroupName;
-
             // Taken before the delete so the same accounts are regrouped.
             var ids = SelectedGroup.Accounts.Select(a => a.SupplyId).ToList();
 
             //Delete the group before edit
             await _groupBusiness.DeleteGroup(ids, SelectedGroup.Group);
+            // The new name is written after the delete, so the old group is removed and the new
+            // one created.
+            SelectedGroup.Group = GroupName;
             await _groupBusiness.CreateGroup(ids, SelectedGroup.Group);
 
             //Load this account another time and create list groups

@@ -30,9 +30,9 @@ public sealed class InvoicesDetailViewModel : BaseViewModel
         set
         {
             SetProperty(ref _selectedAccount, value);
-            // A value whose Info is null is stored but neither refreshes the summary nor triggers
-            // a load.
-            if (value.Info is null) return;
+            // A null value, or one whose Info is null, is stored but neither refreshes the summary
+            // nor triggers a load.
+            if (value?.Info is null) return;
             AccountDetails = $"{value.Info.Name} - {value.Info.SupplyId} - {value.Info.Type}";
             // The load is fire-and-forget, so the setter returns before the invoices arrive.
             _ = GetCommand.ExecuteAsync(null);
@@ -53,7 +53,7 @@ public sealed class InvoicesDetailViewModel : BaseViewModel
         set
         {
             SetProperty(ref _selectedMonth, value);
-            MonthDetails = $"{value.Month}";
+            MonthDetails = $"{value?.Month}";
             // Each month change starts its own load, and it runs even if no account has been
             // chosen yet.
             _ = GetCommand.ExecuteAsync(null);

@@ -46,9 +46,8 @@ public sealed class InvoicesViewModel : BaseViewModel
         set
         {
             SetProperty(ref _account, value);
-            // BtnIsEnabled follows whichever of Account or Month changed last, so clearing one
-            // disables the button even if the other is set.
-            BtnIsEnabled = value is not null;
+            // The button needs both an account and a month.
+            BtnIsEnabled = value is not null && Month is not null;
         }
     }
 
@@ -59,7 +58,7 @@ public sealed class InvoicesViewModel : BaseViewModel
         set
         {
             SetProperty(ref _month, value);
-            BtnIsEnabled = value is not null;
+            BtnIsEnabled = value is not null && Account is not null;
         }
     }
 

@@ -491,9 +491,10 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
 
         public override void OnDisappearing()
         {
-            // After this the timer cannot be restarted, so CallForgotPass on the same instance
-            // would throw ObjectDisposedException.
+            // The running countdown is released with the page, and a new stopped timer lets
+            // CallForgotPass start it again when the page comes back.
             _timer.Dispose();
+            InitTimer();
             IsOtpValidation = false;
             base.OnDisappearing();
         }

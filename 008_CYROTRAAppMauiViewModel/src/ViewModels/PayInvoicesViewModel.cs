@@ -124,12 +124,13 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
 
 
         /// <summary>
-        /// The total and the selection are reset before reloading, so returning to this page starts
-        /// with nothing selected.
+        /// The total, its panel and the selection are reset before reloading, so returning to this
+        /// page starts with nothing selected.
         /// </summary>
         public override async Task OnInitializeAsync(object parameter)
         {
             TotalInvoices = decimal.Zero;
+            TotalLayoutVisible = false;
             if (SelectedInvoiceList.Any())
             {
                 SelectedInvoiceList.Clear();

@@ -100,7 +100,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                 _paymentInfo = new AddPaymentReq
                 {
                     Accounts = SelectedInvoiceList.Select(x => x.Account).ToArray(),
-                    CardNumber = Card.CardNumber,
+                    CardNumber = Card?.CardNumber,
                     Amounts = SelectedInvoiceList.Select(x => x.Amount!.Value).ToArray()
                 };
             }

@@ -41,8 +41,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             }
         }
         /// <summary>
-        /// The length error is updated only for non-empty text, so clearing the field keeps the
-        /// previous error state.
+        /// The length error shows only for non-empty text, so clearing the field clears it.
         /// </summary>
         public string Description
         {
@@ -51,11 +50,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             {
                 SetProperty(ref _description, value);
 
-                if (!string.IsNullOrEmpty(_description))
-                {
-                    HasDescriptionError = _description.Length < 10;
-
-                }
+                HasDescriptionError = !string.IsNullOrEmpty(_description) && _description.Length < 10;
 
                 ValidateButtonEnabled();
 

@@ -98,10 +98,9 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             set
             {
                 SetProperty(ref _description, value);
-                // An empty description leaves the previous error flag as it was, so clearing the
-                // field does not show the length error.
-                if (!string.IsNullOrEmpty(_description))
-                    HasDescriptionError = _description.Length < 10;
+                // An empty description clears the error flag, so clearing the field does not show
+                // the length error.
+                HasDescriptionError = !string.IsNullOrEmpty(_description) && _description.Length < 10;
                 ValidateButtonEnabled();
             }
         }

@@ -34,7 +34,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             ConfirmCommand = new AsyncRelayCommand(Confirm);
             ErrorAdvanceText = string.Empty;
-            CloseConfirmCommand = new RelayCommand(() => { ConfirmIsOpen = false; });
+            CloseConfirmCommand = new AsyncRelayCommand(CloseConfirm);
         }
         public string HelperTextAdvanceValue
         {

@@ -13,6 +13,8 @@ public class CardAndPaymentJobs(AppFixture app) : AppJob(app)
     {
         LogIn();
         Menu("Mis tarjetas");
+        // The card still to validate comes first.
+        Assert.Matches(@"4444\nMastercard\nSin validar[\s\S]*1111\nVisa\nValidada", WaitFor("Validada"));
         Tap("Agregar tarjeta");
         Type("Nombre en la tarjeta*", "ANA PEREZ");
         Type("Número de tarjeta*", "4012888888881881");
@@ -77,6 +79,9 @@ public class CardAndPaymentJobs(AppFixture app) : AppJob(app)
         foreach (var invoice in oldest)
             TapAfter($"Recibo: {invoice.Number}", "Seleccionar");
         Assert.Contains($"Total a pagar: RD$ {oldest.Sum(i => i.Amount):N2}", Tap("Pagar"));
+        Tap("Continuar");
+        WaitFor("alerta");
+        Assert.Contains("Método de pago ══", Answer("Aceptar"));
         PayWithSeededCard();
         Assert.All(oldest, invoice => Assert.Equal(0m, invoice.Pending));
         Assert.Single(State.Invoices, i => i.Pending > 0);
