@@ -27,9 +27,9 @@ namespace CYROTRA.App.Core.Application.Utils
             return IsValidRequiredField(field) ? null : REQUIRED_FIELD;
         }
 
-        public static string? ValidateRegex(string? password, string regex, string message)
+        public static string? ValidateRegex(string? field, string regex, string message)
         {
-            return IsValidRegex(password, regex) ? null : message;
+            return IsValidRegex(field, regex) ? null : message;
         }
 
         public static string? ValidateEqual(string? field1, string? field2, string message)
@@ -37,11 +37,11 @@ namespace CYROTRA.App.Core.Application.Utils
             return field1 == field2 ? null : message;
         }
 
-        public static string? ValidateMinLength(string? field1, int minLength)
+        public static string? ValidateMinLength(string? field, int minLength)
         {
             // Passes only when the length is strictly greater than minLength; failure returns an
             // empty string, not null, so callers treat it as invalid with no message text.
-            return (field1?.Length > minLength) ? null : string.Empty;
+            return (field?.Length > minLength) ? null : string.Empty;
         }
         public static string? ValidateCreditCardNumber(string? field)
         {

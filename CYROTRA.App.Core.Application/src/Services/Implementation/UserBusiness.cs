@@ -86,9 +86,9 @@ public sealed class UserBusiness : BasePhoneBusiness, IUserBusiness
     public async Task<LoginResponse> Login(string userName, string password, string deviceType, string tokenID)
     {
 
-        LoginRequest Request = new LoginRequest(userName, password, deviceType, tokenID);
+        LoginRequest request = new LoginRequest(userName, password, deviceType, tokenID);
         // First() throws if the response carries no data items.
-        LoginResponse loginResponse = (await apiClient.Post<LoginRequest, LoginResponse>("/auth/login", Request, true)).Data.First();
+        LoginResponse loginResponse = (await apiClient.Post<LoginRequest, LoginResponse>("/auth/login", request, true)).Data.First();
 
         // A response with neither a token nor an expiry counts as a failed login. A null token
         // with a nonzero expiry passes and leaves an empty bearer token.
@@ -119,8 +119,8 @@ public sealed class UserBusiness : BasePhoneBusiness, IUserBusiness
 
     public async Task ActivateCode(string code, string email)
     {
-        ActivateReq code_activation = new ActivateReq(code, email);
-        await apiClient.Post<ActivateReq, string>("/auth/activate", code_activation);
+        ActivateReq activation = new ActivateReq(code, email);
+        await apiClient.Post<ActivateReq, string>("/auth/activate", activation);
     }
 
     public async Task ForgotPassword(string email)
@@ -152,10 +152,10 @@ public sealed class UserBusiness : BasePhoneBusiness, IUserBusiness
 
     public async Task UpdateUserInfo(UserInfoUpdateReq userInfo)
     {
-        var _api = await apiClient.Put<UserInfoUpdateReq, LoginResponse>("/account", userInfo);
+        var response = await apiClient.Put<UserInfoUpdateReq, LoginResponse>("/account", userInfo);
         // The server returns a new token after a profile change, and it replaces the bearer token
         // for later calls.
-        apiClient.BearerToken = _api.Data.First().AccessToken;
+        apiClient.BearerToken = response.Data.First().AccessToken;
     }
 
     public async Task DeleteUser()
@@ -185,13 +185,13 @@ public sealed class UserBusiness : BasePhoneBusiness, IUserBusiness
 
     public async Task ValidateTwoFactorAuthentication(string otp, string tokenId)
     {
-        TwoFactorDto code_activation = new TwoFactorDto
+        TwoFactorDto twoFactor = new TwoFactorDto
         {
             Otp = otp,
             tokenID = tokenId
         };
 
-        await apiClient.Post<TwoFactorDto, string>("/auth/validate-OTP", code_activation);
+        await apiClient.Post<TwoFactorDto, string>("/auth/validate-OTP", twoFactor);
     }
 
     public async Task SendTwoFactorAuthentication(string tokenId)
