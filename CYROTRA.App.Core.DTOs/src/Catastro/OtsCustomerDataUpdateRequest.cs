@@ -23,10 +23,7 @@ namespace CYROTRA.App.Core.DTOs.Catastro
 
     public class OtsAttachCustomerDataRequest
     {
-        /// <summary>
-        /// Same text as AccountUploadRequestCategories.Other; keep both equal if either changes.
-        /// </summary>
-        public const string CategoryAnother = "Otros";
+        public const string CategoryOther = AccountUploadRequestCategories.Other;
 
         public long Id { get; set; }
         public string Url { get; set; }

@@ -12,7 +12,7 @@ public class AccountDto
     public string? Alias { get; set; }
     public string? Group { get; set; }
     /// <summary>
-    /// AccountType is a value type, so an absent value takes the enum's default member.
+    /// AccountType is a value type, so an absent value is 0, which matches neither type.
     /// </summary>
     public AccountType Type { get; set; }
     public decimal? Balance { get; set; }

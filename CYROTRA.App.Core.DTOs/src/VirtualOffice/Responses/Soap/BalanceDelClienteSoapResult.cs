@@ -95,11 +95,10 @@ namespace CYROTRA.App.Core.DTOs.VirtualOffice.Responses.Soap
         [XmlElement("Tarifa")]
         public string Tarifa { get; set; }
         /// <summary>
-        /// The element is "FechaVence" although the property is named FechaValance; nullable, so it
-        /// may be absent.
+        /// Nullable, so it may be absent.
         /// </summary>
         [XmlElement("FechaVence")]
-        public DateTime? FechaValance { get; set; }
+        public DateTime? FechaVence { get; set; }
         /// <summary>
         /// Read from element "Comunicacion".
         /// </summary>
