@@ -199,9 +199,9 @@ public sealed class ApiClient : IApiClient
         var result = new RestApiResponse<TResponse>();
         if (isLogin != null)
         {
-            var _response = JsonConvert.DeserializeObject<TResponse>(response.Content);
+            var data = JsonConvert.DeserializeObject<TResponse>(response.Content);
 
-            result.Data.Add(_response);
+            result.Data.Add(data);
 
             return result;
         }
@@ -299,7 +299,6 @@ public sealed class ApiClient : IApiClient
     private static string ExtractMessageFromResponse(string json)
     {
         var jsonObj = JObject.Parse(json);
-        var message = (string)jsonObj["message"];
-        return message;
+        return (string)jsonObj["message"];
     }
 }

@@ -16,13 +16,13 @@ public class ApiRetries
         int currentDelay = baseDelayMilliseconds;
         RestResponse<TResponse> response;
 
-        RestClient _client;
+        RestClient client;
 
         // The RestClient options route is used only when IsAndroid13 is set. Its callback accepts
         // a server certificate only when the TLS policy reports no errors.
         if (!GlobalVariables.IsAndroid13)
         {
-            _client = new(baseUrl);
+            client = new(baseUrl);
         }
         else
         {
@@ -30,13 +30,13 @@ public class ApiRetries
             options.RemoteCertificateValidationCallback =
                 (sender, cert, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 
-            _client = new(options);
+            client = new(options);
         }
         
         
         
         // The same client and request object are reused for every attempt.
-        var request = requestBuilder(_client);
+        var request = requestBuilder(client);
         // Placeholder response so that something is returned even if the loop ends without a
         // completed execution.
         response = new RestResponse<TResponse>(request);
@@ -48,7 +48,7 @@ public class ApiRetries
             try
             {
                 // Attempt to execute the request
-                response = await _client.ExecuteAsync<TResponse>(request, method);
+                response = await client.ExecuteAsync<TResponse>(request, method);
 
                 // A 200 with null content falls through to ShouldRetry, which is false for 200, so
                 // it still stops without retrying.
@@ -82,7 +82,7 @@ public class ApiRetries
             }
         }
 
-        _client.Dispose();
+        client.Dispose();
         return response;
     }
 
