@@ -2,6 +2,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using CYROTRA.App.Core.Application.Services.Interfaces;
+using CYROTRA.App.Core.DTOs;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using Firebase;
 using Microsoft.Maui.LifecycleEvents;
@@ -80,7 +81,7 @@ public static class FirebaseServices
     {
         var newToken = e.Token;
 
-        var storedToken = await SecureStorage.Default.GetAsync("FCMToken") ?? string.Empty;
+        var storedToken = await SecureStorage.Default.GetAsync(PrefKeys.FCM_TOKEN) ?? string.Empty;
 
         string os = DeviceInfo.Current.Platform == DevicePlatform.Android ? "Android" : "iOS";
 
@@ -93,9 +94,9 @@ public static class FirebaseServices
                 // The back end is told first; the new token is saved only after that call
                 // succeeds, so a failed update is retried on the next TokenChanged.
                 await _userBusiness.UpdateToken(os, storedToken, newToken);
-                await SecureStorage.Default.SetAsync("FCMToken", newToken);
+                await SecureStorage.Default.SetAsync(PrefKeys.FCM_TOKEN, newToken);
                 // Keeps the token that was just replaced, which is empty on first run.
-                await SecureStorage.Default.SetAsync("FCMOldToken", storedToken);
+                await SecureStorage.Default.SetAsync(PrefKeys.FCM_OLD_TOKEN, storedToken);
             }
             catch
             {
