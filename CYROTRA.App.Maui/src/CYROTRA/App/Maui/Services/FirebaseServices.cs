@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using CYROTRA.App.Core.Application.Services.Interfaces;
-using CYROTRA.App.Core.DTOs;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using Firebase;
 using Microsoft.Maui.LifecycleEvents;
@@ -12,6 +11,7 @@ using Plugin.Firebase.Bundled.Shared;
 using Plugin.Firebase.CloudMessaging;
 using Plugin.Firebase.CloudMessaging.EventArgs;
 using Plugin.Firebase.Crashlytics;
+using PrefKeys = CYROTRA.App.Core.DTOs.PrefKeys;
 
 namespace CYROTRA.App.Maui.Services;
 
