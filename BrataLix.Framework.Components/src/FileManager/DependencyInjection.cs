@@ -15,7 +15,7 @@ public static class DependencyInjection
     public static IServiceCollection AddFileSystemManager(this IServiceCollection services,
         IConfiguration configuration)
     {
-        services.Configure<FileSystemManagerOptions>(configuration.GetSection("Files"));
+        services.Configure<FileSystemManagerOptions>(configuration.GetSection(FileSystemManagerOptions.FileSystemOptions));
         // Transient, so the path checks in the constructor run on each resolution.
         services.AddTransient<IFileManager, FileSystemManager>();
         return services;
