@@ -345,22 +345,20 @@ public abstract class BaseViewModel : ObservableObject, IDisposable
     
     /// <summary>
     /// Returns null, not an empty collection, when the session has no accounts. Otherwise it
-    /// returns one entry per account, sorted by SupplyId. Despite the name, it is synchronous.
+    /// returns one entry per account, sorted by SupplyId.
     /// </summary>
-    protected static ObservableCollection<AccountComboDto> GetLocalAccountsAsync()
+    protected static ObservableCollection<AccountComboDto> GetLocalAccounts()
     {
         if (SesionManager.SessionInfo.AccountInfo == null || !SesionManager.SessionInfo.AccountInfo.Any())
             return null;
 
         var accountsInfo = SesionManager.SessionInfo.AccountInfo;
-        var accountComboDto = new ObservableCollection<AccountComboDto>(accountsInfo
+        return new ObservableCollection<AccountComboDto>(accountsInfo
             .Select(c => new AccountComboDto
             {
                 Info = c
             })
             .OrderBy(x => x.Info.SupplyId)
         );
-
-        return accountComboDto;
     }
 }

@@ -299,10 +299,9 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             if (RechargeValue != 0)
             {
-                decimal value = RechargeValue;
                 // ToString uses the current culture, and decimal.Parse below reads it back with
                 // the same culture, so the value round-trips.
-                parameter = value.ToString();
+                parameter = RechargeValue.ToString();
             }
 
             // The amount popup is closed before navigating so it is not left open when returning

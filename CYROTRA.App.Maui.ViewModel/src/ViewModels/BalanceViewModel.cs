@@ -51,7 +51,7 @@ public sealed class BalanceViewModel : BaseViewModel
     {
         // Device-stored accounts come first and are used in the order returned; only backend
         // accounts are sorted by SupplyId below.
-        AccountList = GetLocalAccountsAsync() ?? [];
+        AccountList = GetLocalAccounts() ?? [];
 
         if (AccountList?.Any() == true)
         {

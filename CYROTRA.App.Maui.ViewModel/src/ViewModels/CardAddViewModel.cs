@@ -32,7 +32,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
 
         public CardAddViewModel()
         {
-            NavigateManageCardCommand = new AsyncRelayCommand(NavigateToAddCard);
+            SaveCardCommand = new AsyncRelayCommand(SaveCard);
             GenerateYears();
             GenerateMonths();
         }
@@ -188,19 +188,18 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             BtnIsEnabled = _cardBusiness.IsValidNewCard(CardName, CardNumber, Alias, date, Ccv);
         }
         /// <summary>
-        /// Bound to NavigateManageCardCommand; despite the name it saves the card and then pops
-        /// back.
+        /// Bound to SaveCardCommand; saves the card and then pops back.
         /// </summary>
-        private async Task NavigateToAddCard()
+        private async Task SaveCard()
         {
             string date = ExpirationDateMonth + ExpirationDateYear;
             // Converted outside HandlingError, so a failure here is not handled by that wrapper.
-            DateTime dt = ConvertToDateTime(date);
+            DateTime expirationDate = ConvertToDateTime(date);
             await HandlingError(async () =>
             {
                 // The date is passed as the default ToString of the converted DateTime, which
                 // depends on the current culture.
-                await _cardBusiness.AddCard(CardName, CardNumber, Alias, dt.ToString(), Ccv);
+                await _cardBusiness.AddCard(CardName, CardNumber, Alias, expirationDate.ToString(), Ccv);
                 // Pops only after AddCard completes; if AddCard throws, the screen stays open.
                 await NavigationService.NavigatePopAsync(true);
             });
@@ -210,7 +209,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
 
         #endregion
         #region  ViewModelCommand
-        public IAsyncRelayCommand NavigateManageCardCommand { get; }
+        public IAsyncRelayCommand SaveCardCommand { get; }
         #endregion
     }
 }

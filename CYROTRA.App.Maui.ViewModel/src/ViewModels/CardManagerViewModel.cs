@@ -23,10 +23,7 @@ public class CardManagerViewModel : BaseViewModel
     private string _helperTextValidationCode;
     private bool _isSelectedCardOpen;
     private ObservableCollection<CreditCardDto> _cardsList = new ObservableCollection<CreditCardDto>();
-    /// <summary>
-    /// Despite the name, this holds the card service.
-    /// </summary>
-    private readonly ICardBusiness _loginBusiness = Ioc.Default.GetRequiredService<ICardBusiness>();
+    private readonly ICardBusiness _cardBusiness = Ioc.Default.GetRequiredService<ICardBusiness>();
     private CreditCardDto _card;
     private string _validationCode;
     private bool _isValidationOpen;
@@ -76,7 +73,7 @@ public class CardManagerViewModel : BaseViewModel
         set
         {
             SetProperty(ref _validationCode, value);
-            HelperTextValidationCode = _loginBusiness.ValidateCode(_validationCode);
+            HelperTextValidationCode = _cardBusiness.ValidateCode(_validationCode);
             ValidateButtonEnabled();
         }
     }
@@ -166,7 +163,7 @@ public class CardManagerViewModel : BaseViewModel
     {
         await HandlingError(async () =>
         {
-            var response = await _loginBusiness.GetCards();
+            var response = await _cardBusiness.GetCards();
             // OrderBy is stable and false sorts before true, so unvalidated cards come first and
             // keep their service order within each group.
             CardsList = new ObservableCollection<CreditCardDto>(response.OrderBy(x => x.Validated));
@@ -185,7 +182,7 @@ public class CardManagerViewModel : BaseViewModel
             }
             // Set only after the user confirms, so cancelling never marks the screen busy.
             IsBusy = true;
-            await _loginBusiness.DeleteCard(parameter.CardNumber);
+            await _cardBusiness.DeleteCard(parameter.CardNumber);
             // The list is reloaded from the service rather than removing the item locally, so
             // ordering and empty state are recomputed.
             await GetListCards();
@@ -197,7 +194,7 @@ public class CardManagerViewModel : BaseViewModel
         await HandlingError(async () =>
         {
             // Validates the card stored by ActionPopUp, not the command parameter.
-            await _loginBusiness.ValidateCard(Card.CardNumber, ValidationCode);
+            await _cardBusiness.ValidateCard(Card.CardNumber, ValidationCode);
             // The popup is closed only after validation succeeds; on failure it stays open with
             // the entered code.
             IsValidationOpen = false;
@@ -218,7 +215,7 @@ public class CardManagerViewModel : BaseViewModel
     private void ValidateButtonEnabled()
     {
         // BtnIsEnabled here gates the validate button only.
-        BtnIsEnabled = _loginBusiness.IsValidCode(ValidationCode);
+        BtnIsEnabled = _cardBusiness.IsValidCode(ValidationCode);
     }
     #endregion
     #region ViewModel Commands

@@ -145,18 +145,18 @@ public sealed class ConsumerGraphViewModel : BaseViewModel
         set => SetProperty(ref _oldAliasContract, value);
     }
 
-    private string _text2;
-    public string Text2
+    private string _groupPopupPrompt;
+    public string GroupPopupPrompt
     {
-        get => _text2;
-        set => SetProperty(ref _text2, value);
+        get => _groupPopupPrompt;
+        set => SetProperty(ref _groupPopupPrompt, value);
     }
 
-    private string _text1;
-    public string Text1
+    private string _groupPopupTitle;
+    public string GroupPopupTitle
     {
-        get => _text1;
-        set => SetProperty(ref _text1, value);
+        get => _groupPopupTitle;
+        set => SetProperty(ref _groupPopupTitle, value);
     }
 
     private bool _hasErrorGroupName;
@@ -415,8 +415,8 @@ public sealed class ConsumerGraphViewModel : BaseViewModel
         PopupSelectedGroupIsOpen = false;
         SelectedGroup = parameter;
         TextCreateEditGroup = "Confirmar";
-        Text1 = "EDITAR GRUPO";
-        Text2 = "Digíte el nombre del grupo";
+        GroupPopupTitle = "EDITAR GRUPO";
+        GroupPopupPrompt = "Digíte el nombre del grupo";
         GroupName = parameter.Group;
         AddGroupIsOpen = true;
     }
@@ -427,8 +427,8 @@ public sealed class ConsumerGraphViewModel : BaseViewModel
         GroupName = string.Empty;
         BtnIsEnabled = !string.IsNullOrEmpty(GroupName);
         TextCreateEditGroup = "Crear";
-        Text1 = "CREAR NUEVO GRUPO";
-        Text2 = "Digíte el nombre del nuevo grupo";
+        GroupPopupTitle = "CREAR NUEVO GRUPO";
+        GroupPopupPrompt = "Digíte el nombre del nuevo grupo";
         AddGroupIsOpen = true;
     }
 
@@ -485,7 +485,7 @@ public sealed class ConsumerGraphViewModel : BaseViewModel
 
     public override void OnDisappearing()
     {
-        (this as IDisposable)?.Dispose();
+        Dispose();
         base.OnDisappearing();
     }
 

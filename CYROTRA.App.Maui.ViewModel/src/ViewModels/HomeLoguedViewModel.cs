@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.Input;
 using CYROTRA.App.Maui.ViewModel.Base;
+using CYROTRA.App.Maui.ViewModel.Util;
 
 namespace CYROTRA.App.Maui.ViewModel.ViewModels
 {
@@ -32,7 +33,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             // A failure to push goes through HandlingError instead of escaping the command.
             await HandlingError(async () =>
             {
-                await NavigationService.NavigatePushAsync("consumerGraph");
+                await NavigationService.NavigatePushAsync(Routes.ConsumerGraph);
             });
         }
 
@@ -40,7 +41,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             await HandlingError(async () =>
             {
-                await NavigationService.NavigatePushAsync("balance");
+                await NavigationService.NavigatePushAsync(Routes.Balance);
             });
         }
 
@@ -48,7 +49,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             await HandlingError(async () =>
             {
-                await NavigationService.NavigatePushAsync("paymentHistory");
+                await NavigationService.NavigatePushAsync(Routes.PaymentHistory);
             });
         }
 
@@ -56,7 +57,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             await HandlingError(async () =>
             {
-                await NavigationService.NavigatePushAsync("requestService");
+                await NavigationService.NavigatePushAsync(Routes.RequestService);
             });
         }
 

@@ -95,7 +95,7 @@ public sealed class InvoicesQueryViewModel : BaseViewModel
         {
             // Locally cached accounts take priority, and a null cache becomes an empty list so the
             // check below never sees null.
-            AccountList = BaseViewModel.GetLocalAccountsAsync() ?? new ObservableCollection<AccountComboDto>();
+            AccountList = BaseViewModel.GetLocalAccounts() ?? new ObservableCollection<AccountComboDto>();
             if (AccountList != null && AccountList.Any())
             {
                 ComboEnabled = AccountList.Any();
@@ -119,14 +119,14 @@ public sealed class InvoicesQueryViewModel : BaseViewModel
     /// </summary>
     private async Task NavigateToDetail()
     {
-        var obj = new AccountMonthDto()
+        var accountMonth = new AccountMonthDto()
         {
             Account = Account,
             Month = SelectedMonth
         };
         // The parameter carries both selections, and the target view model receives it in
         // OnInitializeAsync.
-        await NavigationService.NavigateToAsync<InvoiceQueryDetailViewModel>(true, true, obj);
+        await NavigationService.NavigateToAsync<InvoiceQueryDetailViewModel>(true, true, accountMonth);
     }
 
 

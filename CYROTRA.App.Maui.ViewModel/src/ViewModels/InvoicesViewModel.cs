@@ -72,7 +72,7 @@ public sealed class InvoicesViewModel : BaseViewModel
         {
             // Cached accounts are used first, and a null cache is turned into an empty list before
             // the emptiness check.
-            AccountList = BaseViewModel.GetLocalAccountsAsync() ?? new ObservableCollection<AccountComboDto>();
+            AccountList = BaseViewModel.GetLocalAccounts() ?? new ObservableCollection<AccountComboDto>();
             if (AccountList != null && AccountList.Any())
             {
                 ComboEnabled = AccountList.Any();

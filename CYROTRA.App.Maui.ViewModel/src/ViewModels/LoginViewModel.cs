@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Security.Authentication;
 using System.Threading;
 using System.Threading.Tasks;
+using PrefKeys = CYROTRA.App.Core.DTOs.PrefKeys;
 using ResourcesVm = CYROTRA.App.Maui.ViewModel.Resource.Resource;
 
 namespace CYROTRA.App.Maui.ViewModel.ViewModels
@@ -158,7 +159,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             set
             {
                 SetProperty(ref _btnForgotEnabled, value);
-                ((AsyncRelayCommand)ForgotPassCommand).NotifyCanExecuteChanged();
+                ForgotPassCommand.NotifyCanExecuteChanged();
             }
         }
 
@@ -264,10 +265,10 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             await HandlingError(async () =>
             {
-                var query = await _loginBusiness.Login(User, Password, deviceType, DeviceId);
+                var loginResponse = await _loginBusiness.Login(User, Password, deviceType, DeviceId);
                 // The body runs only for a user with a token when no OTP check is pending. Anything
                 // else falls through with no navigation and no error.
-                if (!string.IsNullOrWhiteSpace(query.AccessToken) && !IsOtpValidation)
+                if (!string.IsNullOrWhiteSpace(loginResponse.AccessToken) && !IsOtpValidation)
                 {
                     // A failure loading accounts or syncing the push token is reported but does
                     // not block sign-in; control still reaches the navigation below.
@@ -279,17 +280,17 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                             SessionInfo.AccountInfo = accounts;
                         }
 
-                        string fcmToken = await SecureStorage.Default.GetAsync("FCMToken");
+                        string fcmToken = await SecureStorage.Default.GetAsync(PrefKeys.FCM_TOKEN);
                         if (!string.IsNullOrWhiteSpace(fcmToken))
                         {
-                            string oldToken = await SecureStorage.Default.GetAsync("FCMOldToken") ?? string.Empty;
+                            string oldToken = await SecureStorage.Default.GetAsync(PrefKeys.FCM_OLD_TOKEN) ?? string.Empty;
                             // The token is sent only when it differs from the last one stored, and
                             // it is stored only after UpdateToken succeeds. If that call throws,
                             // the next login tries again.
                             if (!string.Equals(oldToken, fcmToken, System.StringComparison.Ordinal))
                             {
                                 await _userBusiness.UpdateToken(deviceType, oldToken, fcmToken);
-                                await SecureStorage.Default.SetAsync("FCMOldToken", fcmToken);
+                                await SecureStorage.Default.SetAsync(PrefKeys.FCM_OLD_TOKEN, fcmToken);
                             }
                         }
                         else
@@ -304,8 +305,8 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
 
                     // A device that has not passed the one-time code yet gets the code popup; the
                     // session starts once the code is validated.
-                    _loginResponse = query;
-                    if (!query.Registered)
+                    _loginResponse = loginResponse;
+                    if (!loginResponse.Registered)
                     {
                         IsOtpValidation = true;
                         Is2FAOpen = true;
@@ -313,11 +314,11 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                     }
                     else
                     {
-                        if (string.IsNullOrEmpty(query.AccessToken) && query.Registered)
+                        if (string.IsNullOrEmpty(loginResponse.AccessToken) && loginResponse.Registered)
                         {
                             throw new AuthenticationException("Incorrect Login");
                         }
-                        StartSession(query);
+                        StartSession(loginResponse);
                         await NavigationService.NavigateToAsync<HomeLoguedViewModel>(false, true);
                     }
                 }
@@ -406,8 +407,8 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                 // The next countdown becomes 20 + 10 = 30 seconds. It is reset to this same value
                 // after every later countdown, so it does not keep growing.
                 _currentTimeInSeconds = _defaultTimeInSeconds + _timeIncrementInSeconds;
-                // -1 is Timeout.Infinite, which stops the timer until the next request.
-                _ = _timer.Change(-1, 0);
+                // Stops the timer until the next request.
+                _ = _timer.Change(Timeout.Infinite, 0);
                 CountDownTextVisible = false;
             }
         }
@@ -484,8 +485,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         public override async Task OnInitializeAsync(object parameter)
         {
             DeviceId = _deviceInfo.GetDeviceId();
-            string device = DeviceInfo.Current.Platform == DevicePlatform.Android ? "Android" : "iOS";
-            deviceType = device;
+            deviceType = DeviceInfo.Current.Platform == DevicePlatform.Android ? "Android" : "iOS";
             await Task.CompletedTask;
         }
 

@@ -96,7 +96,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             {
                 // Saved accounts take priority; a null result becomes an empty list so the Count
                 // check below cannot throw.
-                AccountList = GetLocalAccountsAsync() ?? [];
+                AccountList = GetLocalAccounts() ?? [];
 
                 // When saved accounts exist, the service is not called and the combo is enabled at
                 // once.

@@ -86,8 +86,8 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             await HandlingError(async () =>
             {
-                var pendinInvoices = await _cardBusiness.GetCards();
-                CardsList = new ObservableCollection<CreditCardDto>(pendinInvoices);
+                var cards = await _cardBusiness.GetCards();
+                CardsList = new ObservableCollection<CreditCardDto>(cards);
             });
         }
 

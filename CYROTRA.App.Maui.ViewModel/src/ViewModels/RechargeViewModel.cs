@@ -151,7 +151,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             await HandlingError(async () =>
             {
-                AccountList = GetLocalAccountsAsync() ?? new ObservableCollection<AccountComboDto>();
+                AccountList = GetLocalAccounts() ?? new ObservableCollection<AccountComboDto>();
                 if (AccountList is not null && AccountList.Any())
                 {
                     ComboEnabled = AccountList.Any();
@@ -177,7 +177,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             {
                 Accounts = new[] { Account.Info.SupplyId },
                 Amounts = new[] { RechargeValue },
-                IsAdvance = (bool)isAdvance!,
+                IsAdvance = isAdvance,
 
             };
             await NavigationService.NavigateToAsync<PaymentMethodViewModel>(true, true, req);

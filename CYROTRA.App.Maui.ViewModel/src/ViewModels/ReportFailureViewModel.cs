@@ -107,7 +107,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             await HandlingError(async () =>
             {
 
-                AccountList = GetLocalAccountsAsync() ?? new ObservableCollection<AccountComboDto>();
+                AccountList = GetLocalAccounts() ?? new ObservableCollection<AccountComboDto>();
 
                 if (AccountList is not null && AccountList.Any())
                 {

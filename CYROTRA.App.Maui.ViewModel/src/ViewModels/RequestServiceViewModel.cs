@@ -152,7 +152,7 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
             {
                 // Accounts already held locally are used as they are, and the service is called
                 // only when that list is empty.
-                AccountList = GetLocalAccountsAsync() ?? [];
+                AccountList = GetLocalAccounts() ?? [];
                 if (AccountList?.Any() == true)
                     return;
                 var accounts = await _accountBusiness.GetAccounts();

@@ -59,8 +59,8 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
                     return;
                 }
                 // Only the SupplyId of each selected contract is sent to the group service.
-                var SelectedAccountList = SelectedAccounts.Select(a => (AccountDto)a).ToList().Select(a => a.SupplyId);
-                await _groupBusiness.CreateGroup(SelectedAccountList.ToList(), _groupName);
+                var selectedSupplyIds = SelectedAccounts.Select(a => (AccountDto)a).ToList().Select(a => a.SupplyId);
+                await _groupBusiness.CreateGroup(selectedSupplyIds.ToList(), _groupName);
                 IsBusy = false;
                 await MessageService.ShowMessage(ResourcesVm.TittleAtention, "Grupo creado con éxito.", ResourcesVm.ButtonOk);
                 await NavigationService.NavigatePopAsync(true);

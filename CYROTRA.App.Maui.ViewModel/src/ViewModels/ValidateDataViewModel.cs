@@ -117,11 +117,11 @@ namespace CYROTRA.App.Maui.ViewModel.ViewModels
         {
             // Month and year are joined as plain text before conversion, so with "07" and "28" the
             // input is "0728".
-            string DateValue = ExpirationDateMonth + ExpirationDateYear;
-            DateTime Dateconverted = ConvertToDateTime(DateValue);
+            string expirationText = ExpirationDateMonth + ExpirationDateYear;
+            DateTime expirationDate = ConvertToDateTime(expirationText);
             await HandlingError(async () =>
             {
-                var response = await _paymentBusiness.AddPayment(Amount.ToString(), CardNumber, Ccv, Dateconverted.ToString(), _isAdvance, _accounts);
+                var response = await _paymentBusiness.AddPayment(Amount.ToString(), CardNumber, Ccv, expirationDate.ToString(), _isAdvance, _accounts);
                 OrderId = response.OrderId;
                 // The confirmation opens only when the payment call succeeded; Regresar leaves.
                 IsVisible = true;
